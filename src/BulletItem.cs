@@ -6,13 +6,13 @@ public class BulletItem : MonoBehaviour
     {
         if (collision.CompareTag("Player"))
         {
-            KR.Audio.Play(KR.AudioList.Collect, KR.AudioCategory.SoundEffect);
+            ZALVALIX.Audio.Play(ZALVALIX.AudioList.Collect, ZALVALIX.AudioCategory.SoundEffect);
             // Deactivating first stops further trigger callbacks, so ammo is not granted again by
             // the same pickup.
             gameObject.SetActive(false);
-            PlayerController.instance.Bullet += KR.ScriptableSingleton<GameConfig>.instance.game.bulletGivenAmount;
+            PlayerController.instance.Bullet += ZALVALIX.ScriptableSingleton<GameConfig>.instance.game.bulletGivenAmount;
 
-            var p = KR.Pool.GetPool<Transform>(KR.PoolList.CFXM2_PickupStar);
+            var p = ZALVALIX.Pool.GetPool<Transform>(ZALVALIX.PoolList.CFXM2_PickupStar);
             p.transform.position = transform.position;
         }
     }

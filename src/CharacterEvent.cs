@@ -1,5 +1,5 @@
 using System.Linq;
-using KR;
+using ZALVALIX;
 using UnityEngine;
 
 public class CharacterEvent : MonoBehaviour

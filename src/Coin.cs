@@ -6,13 +6,13 @@ public class Coin : MonoBehaviour
     {
         if (collision.CompareTag("Player"))
         {
-            KR.Audio.Play(KR.AudioList.Collect, KR.AudioCategory.SoundEffect);
+            ZALVALIX.Audio.Play(ZALVALIX.AudioList.Collect, ZALVALIX.AudioCategory.SoundEffect);
             // Deactivating first stops further trigger callbacks, so the coin is not counted again
             // on the same contact.
             gameObject.SetActive(false);
-            PlayerController.instance.coin += KR.ScriptableSingleton<GameConfig>.instance.game.coinGivenAmount;
+            PlayerController.instance.coin += ZALVALIX.ScriptableSingleton<GameConfig>.instance.game.coinGivenAmount;
 
-            var p = KR.Pool.GetPool<Transform>(KR.PoolList.CFXM2_PickupStar);
+            var p = ZALVALIX.Pool.GetPool<Transform>(ZALVALIX.PoolList.CFXM2_PickupStar);
             p.transform.position = transform.position;
         }
     }

@@ -24,7 +24,7 @@ public class UI : Singleton<UI>
 
     public void Pause(bool pause)
     {
-
+        Time.timeScale = pause ? 0 : 1;
     }
 
     public void Start()

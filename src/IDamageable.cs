@@ -1,0 +1,7 @@
+/// <summary>
+/// Something that bullets and the sword can hurt.
+/// </summary>
+public interface IDamageable
+{
+    void TakeDame(int dmg);
+}
