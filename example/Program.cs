@@ -93,7 +93,7 @@ public static class Host
                     (0.1f, "EquiptWeapon"), (0.5f, "DOApplyDame"), (0.8f, "UnEquipWeapon"), (0.95f, "AttackComplete")));
                 model.AddComponent<EnemyEvent>().controller = enemy;
                 var skin = prefab.AddComponent<EnemySkin>();
-                skin.head = Sprite("Head", model.transform, 0, 0.7f);
+                skin.head = Sprite("Head", model.transform, 0, 0.8f);
                 skin.body = Sprite("Body", model.transform);
                 foreach (var part in new[] { skin.head, skin.body })
                 {
