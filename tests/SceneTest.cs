@@ -19,7 +19,8 @@ public abstract class SceneTest
 
     protected SceneTest()
     {
-        UnityEngine.PlayerPrefs.file = Path.GetTempFileName();
+        UnityEngine.PlayerPrefs.file = Path.Combine(Path.GetTempPath(), "PlayerPrefs.test.txt");
+        File.Delete(UnityEngine.PlayerPrefs.file);
         typeof(ScriptableSingleton<GameConfig>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         UnityEngine.Random.InitState(1);
         SceneManager.scenes = new List<Action> { Host.Build };
