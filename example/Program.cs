@@ -130,8 +130,8 @@ public static class Host
         ads.interstitialId = "interstitial";
         ads.rewardVideoId = "reward-video";
 
-        var player = Node("Player", tag: "Player");
-        Collider(player, 0.5f);
+        var player = Node("Player");
+        Collider(Node("Body", player.transform, 0, 1, "Player"), 1);
         var controller = player.AddComponent<PlayerController>();
         controller.min = -3;
         controller.max = 1;
