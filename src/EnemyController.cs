@@ -124,12 +124,12 @@ public class EnemyController : MonoBehaviour {
         }
         set
         {
+            // Flashes only when health drops, not on the reset in OnEnable.
+            if (value < _health) Flash();
             _health = value;
             // Fill ratio for the bar shader, e.g. 30 of 120 health gives 0.25; startHealth of zero
             // would divide by zero.
             healthBar.material.SetFloat("_InverseHorizontal", (float)_health / (float)model.startHealth);
-            // Flashes on every assignment, including the reset in OnEnable.
-            Flash();
             //Die
             if (_health <= 0) Death();
         }
@@ -158,10 +158,11 @@ public class EnemyController : MonoBehaviour {
 
     private void FixedUpdate()
     {
-        // Any nonzero horizontal velocity (from a hit) is eased to zero over about one second.
+        // Any nonzero horizontal velocity (from a hit) is eased to zero over about one second; a new
+        // hit, seen as a velocity other than the last step's, starts the easing again.
         if (body.velocity.x != 0)
         {
-            if (currentVelocity == float.MaxValue)
+            if (currentVelocity == float.MaxValue || body.velocity.x != Vector3.Lerp(Vector3.right * currentVelocity, Vector3.zero, t).x)
             {
                 currentVelocity = body.velocity.x;
                 t = 0;
