@@ -60,7 +60,7 @@ public class EnemyController : MonoBehaviour {
             }
         }
 
-        public void CompleteAtatck()
+        public void CompleteAttack()
         {
             // Called from the spawner on freshly pooled enemies, possibly before Start has cached
             // the animator, hence the null check.
@@ -283,7 +283,7 @@ public class EnemyController : MonoBehaviour {
     public void CompleteAttack()
     {
         this.isAttacking = false;
-        view.CompleteAtatck();
+        view.CompleteAttack();
     }
 
     /// <summary>
