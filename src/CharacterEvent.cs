@@ -34,9 +34,7 @@ public class CharacterEvent : MonoBehaviour
     public void SwordAttack()
     {
         var listEnemy = FindObjectsOfType<EnemyController>().ToList();
-        // A direction equal to the enum's zero value counts as Left; every other value swings
-        // Right.
-        var direction = PlayerController.instance.direction == 0
+        var direction = PlayerController.instance.direction == PlayerController.MoveDirection.Left
             ? PlayerController.MoveDirection.Left
             : PlayerController.MoveDirection.Right;
         var knockForce = direction == PlayerController.MoveDirection.Left ? Vector3.left : Vector3.right;
