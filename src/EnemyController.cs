@@ -129,7 +129,7 @@ public class EnemyController : MonoBehaviour {
             _health = value;
             // Fill ratio for the bar shader, e.g. 30 of 120 health gives 0.25; startHealth of zero
             // would divide by zero.
-            healthBar.material.SetFloat("_InverseHorizontal", (float)_health / (float)model.startHealth);
+            healthBar.material.SetFloat("_InverseHorizontal", (float)_health / model.startHealth);
             //Die
             if (_health <= 0) Death();
         }

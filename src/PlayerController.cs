@@ -175,7 +175,7 @@ public class PlayerController : Singleton<PlayerController>
             }
             // Clamped to 0..StartHealth, so heart pickups cannot overheal.
             _Health = EaInt.clamp(value,0,model.StartHealth);
-            view.healthFill.fillAmount = (float)_Health / (float)model.StartHealth;
+            view.healthFill.fillAmount = (float)_Health / model.StartHealth;
             //Die
             if (_Health <= 0) Death();
         }
