@@ -12,8 +12,8 @@ public class Coin : MonoBehaviour
             gameObject.SetActive(false);
             PlayerController.instance.coin += ZALVALIX.ScriptableSingleton<GameConfig>.instance.game.coinGivenAmount;
 
-            var p = ZALVALIX.Pool.GetPool<Transform>(ZALVALIX.PoolList.CFXM2_PickupStar);
-            p.transform.position = transform.position;
+            var effect = ZALVALIX.Pool.GetPool<Transform>(ZALVALIX.PoolList.CFXM2_PickupStar);
+            effect.transform.position = transform.position;
         }
     }
 }

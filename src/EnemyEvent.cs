@@ -29,9 +29,9 @@ public class EnemyEvent : MonoBehaviour
 
     public void DOApplyDame()
     {
-        var distW = Vector3.Distance(PlayerController.instance.transform.position,controller.transform.position);
+        var distance = Vector3.Distance(PlayerController.instance.transform.position,controller.transform.position);
         // Damage lands only if the player is still in range when the hit frame fires.
-        if (distW <= controller.model.attackRange)
+        if (distance <= controller.model.attackRange)
         {
             PlayerController.instance.Health -= controller.model.damage;
         }

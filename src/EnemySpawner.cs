@@ -37,10 +37,10 @@ public class EnemySpawner : MonoBehaviour
         var enemy = Pool.GetPool<EnemyController>(PoolList.Enemy, true);
         //Get Position
         Vector2 position = UnityEngine.Random.insideUnitCircle * spawnRange;
-        var isLeft = UnityEngine.Random.Range(0, 2) == 0 ? 1 : -1;
+        var side = UnityEngine.Random.Range(0, 2) == 0 ? 1 : -1;
         // Enemies appear exactly spawnRange to the left or right of the player, at a random height
         // within the player's vertical band.
-        enemy.transform.position = new Vector3(PlayerController.instance.transform.position.x + spawnRange * isLeft,
+        enemy.transform.position = new Vector3(PlayerController.instance.transform.position.x + spawnRange * side,
             UnityEngine.Random.Range(PlayerController.instance.min, PlayerController.instance.max));
 
         // Clears any attack state left from the pooled object's previous life so it starts
