@@ -103,7 +103,7 @@ public class EnemyController : MonoBehaviour {
     /// float.MaxValue marks "no knockback decay in progress"; any other value is the starting x
     /// velocity being decayed.
     /// </summary>
-    private float currentVelocity = float.MaxValue;
+    private float startVelocity = float.MaxValue;
 
     public enum StateMachine
     {
@@ -162,19 +162,19 @@ public class EnemyController : MonoBehaviour {
         // hit, seen as a velocity other than the last step's, starts the easing again.
         if (body.velocity.x != 0)
         {
-            if (currentVelocity == float.MaxValue || body.velocity.x != Vector3.Lerp(Vector3.right * currentVelocity, Vector3.zero, t).x)
+            if (startVelocity == float.MaxValue || body.velocity.x != Vector3.Lerp(Vector3.right * startVelocity, Vector3.zero, t).x)
             {
-                currentVelocity = body.velocity.x;
+                startVelocity = body.velocity.x;
                 t = 0;
             }
             else
             {
                 t += Time.deltaTime;
                 // Linear decay: with t at 0.5 and a start of 8, velocity becomes 4.
-                body.velocity = Vector3.Lerp(Vector3.right * currentVelocity, Vector3.zero, t);
+                body.velocity = Vector3.Lerp(Vector3.right * startVelocity, Vector3.zero, t);
                 if (t >= 1)
                 {
-                    currentVelocity = float.MaxValue;
+                    startVelocity = float.MaxValue;
                 }
             }
         }
