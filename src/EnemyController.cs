@@ -287,11 +287,10 @@ public class EnemyController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Recomputes state only from isAttacking; flatPos is computed but never affects the result.
+    /// Recomputes state only from isAttacking.
     /// </summary>
     public void UpdateStateMachine()
     {
-        bool flatPos = Vector3.Distance(transform.position, PlayerController.instance.transform.position) <= model.attackRange;
         stateMachine = isAttacking ? StateMachine.AttackPlayer : StateMachine.FindPlayer;
     }
 
