@@ -211,14 +211,14 @@ public class EnemyController : MonoBehaviour {
 
         //Spawn Stuff
         var coinChance = Random.Range(0, 100);
-        var spawnChance = Random.Range(0, 100);
+        var heartChance = Random.Range(0, 100);
         var bulletChance = Random.Range(0, 100);
 
         Audio.Play(AudioList.Death, AudioCategory.SoundEffect);
 
         PlayerController.instance.score += GameConfig.instance.game.scoreGivenAmount;
 
-        if (GameConfig.instance.game.heartSpawnRate > spawnChance)
+        if (GameConfig.instance.game.heartSpawnRate > heartChance)
         {
             var heart = Pool.GetPool<Transform>(PoolList.Heart, true);
             heart.transform.position = transform.position;

@@ -32,7 +32,7 @@ public class EnemySkin : MonoBehaviour
         var skin = GameConfig.instance.game.skins[Random.Range(0, GameConfig.instance.game.skins.Count)];
         head.sprite = skin.head;
         body.sprite = skin.body;
-        upperArm.ForEach(us => us.sprite = skin.upperArm);
+        upperArm.ForEach(ua => ua.sprite = skin.upperArm);
         arm.ForEach(a => a.sprite = skin.arm);
         upperLeg.ForEach(ul => ul.sprite = skin.upperLeg);
         leg.ForEach(l => l.sprite = skin.leg);
